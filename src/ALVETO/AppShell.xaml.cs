@@ -1,0 +1,9 @@
+namespace ALVETO;
+
+public partial class AppShell : Shell
+{
+	public AppShell()
+	{
+		InitializeComponent();
+	}
+}

@@ -1,0 +1,22 @@
+namespace ALVETO;
+
+public partial class MainPage : ContentPage
+{
+	
+	public MainPage()
+	{
+		InitializeComponent();
+
+		Task.Run(async () =>
+		{
+			WebView? webView = await Webhost.getView();
+
+			if (webView is not null)
+			{
+				myGrid.HeightRequest = DeviceDisplay.Current.MainDisplayInfo.Height / DeviceDisplay.Current.MainDisplayInfo.Density;
+				myGrid.HeightRequest -= 50;
+				myGrid.Add(webView);
+			}
+		});
+	}
+}
