@@ -38,7 +38,7 @@ public partial class Startup : ContentPage
 		Dictionary<string, string> result = new Dictionary<string, string>();
 		Dictionary<string, string>? socketData = await client
 			.GetFromJsonAsync<Dictionary<string, string>>(
-				"https://api.example"
+				Preferences.Default.Get("apiUrl", "https://api.example")
 			);
 
 
@@ -129,7 +129,7 @@ public partial class Startup : ContentPage
 				{
 
 
-					if (VersionTracking.Current.CurrentVersion.ToString() == serverVersion)
+					if (VersionTracking.Default.CurrentVersion.ToString() == serverVersion)
 					{
 
 						appUpdateExists = false;

@@ -8,7 +8,7 @@ public static class Webhost
 	public static async Task WriteTextToFile(string text, string targetFileName)
 	{
 		string outputFilename = Path.Combine(FileSystem.Current.AppDataDirectory, targetFileName);
-		using (FileStream outputStream = System.IO.File.OpenWrite(outputFilename))
+		using (FileStream outputStream = System.IO.File.Create(outputFilename))
 		using (StreamWriter streamWriter = new StreamWriter(outputStream))
 		{
 			await streamWriter.WriteAsync(text);
