@@ -5,54 +5,56 @@ namespace ALVETO;
 public class AppTests
 {
 	const string Site = "https://renvavia.example";
+	const string Alert = "label: Проверьте соединение с интернетом!";
 
-	static string Until(Host host, string text)
+	static void Shows(Host host, string text)
 	{
 		for (var i = 0; i < 100 && !host.Run("show").Contains(text); i++) Thread.Sleep(100);
-		return host.Run("show");
+		Assert.Contains(text, host.Run("show"));
+	}
+
+	static Host Started(string appVersion, string first = "")
+	{
+		var host = new Host(appVersion, Site);
+		host.Run(first);
+		host.Run("start");
+		return host;
 	}
 
 	[Fact]
-	public void StartShowsStartupPage()
-	{
-		var host = new Host("1.0", Site);
-		host.Run("start");
-		Assert.StartsWith("page: Startup\nlabel: Загрузка...\n", host.Run("show"));
-	}
+	public void StartShowsStartupPage() =>
+		Assert.StartsWith("page: Startup\nlabel: Загрузка...\n", Started("1.0").Run("show"));
 
 	[Fact]
 	public void CurrentVersionShowsSiteInWebView() =>
-		Assert.Contains("page: MainPage\ngrid height: 750\nwebview: " + Site, Until(Started("1.0"), "MainPage"));
+		Shows(Started("1.0"), "page: MainPage\ngrid height: 750\nwebview: " + Site);
 
 	[Fact]
 	public void OtherVersionPromptsUpdateAndOpensDownloadPage()
 	{
 		var host = Started("2.0");
-		var shown = Until(host, "opened:");
-		Assert.Contains("label: Необходимо загрузить обновление!", shown);
-		Assert.Contains("button: Обновить приложение\nopened: " + Site + "/download", shown);
+		Shows(host, "label: Необходимо загрузить обновление!");
+		Shows(host, $"button: Обновить приложение\nopened: {Site}/download");
 		host.Run("tap");
-		Assert.Contains($"opened: {Site}/download\nopened: {Site}/download", Until(host, "download\nopened:"));
+		Shows(host, $"opened: {Site}/download\nopened: {Site}/download");
 	}
 
 	[Fact]
 	public void NoInternetShowsAlertAndStartsWhenOnline()
 	{
-		var host = new Host("1.0", Site);
-		host.Run("offline");
-		host.Run("start");
-		Assert.Contains("label: Проверьте соединение с интернетом!", Until(host, "Проверьте"));
+		var host = Started("1.0", "offline");
+		Shows(host, "page: Startup\nlabel: Загрузка...\n" + Alert);
 		host.Run("online");
-		Assert.Contains("webview: " + Site, Until(host, "MainPage"));
+		Shows(host, "webview: " + Site);
 	}
 
 	[Fact]
 	public void LostNetworkPushesNewStartupPage()
 	{
 		var host = Started("1.0");
-		Until(host, "MainPage");
+		Shows(host, "page: MainPage");
 		host.Run("offline");
-		Assert.Contains("page: Startup\nlabel: Загрузка...\nlabel: Проверьте", Until(host, "Проверьте"));
+		Shows(host, "page: Startup\nlabel: Загрузка...\n" + Alert);
 	}
 
 	[Fact]
@@ -61,7 +63,7 @@ public class AppTests
 		var host = new Host("2.0", Site);
 		await host.Server.StopAsync();
 		host.Run("start");
-		Assert.StartsWith("page: MainPage", Until(host, "MainPage"));
+		Shows(host, "page: MainPage");
 	}
 
 	[Fact]
@@ -71,12 +73,5 @@ public class AppTests
 		await Webhost.WriteTextToFile("first text, the longer one", "notes.txt");
 		await Webhost.WriteTextToFile("second", "notes.txt");
 		Assert.Equal("second", await Webhost.ReadTextFile("notes.txt"));
-	}
-
-	static Host Started(string appVersion)
-	{
-		var host = new Host(appVersion, Site);
-		host.Run("start");
-		return host;
 	}
 }
