@@ -3,11 +3,12 @@ namespace Microsoft.Maui.Controls;
 
 public class View : Element
 {
-	public bool IsVisible { get; set; } = true;
+	public bool IsVisible { get; set => field = OnMainThread(value); } = true;
 	public double Margin { get; set; }
-	public double HeightRequest { get; set; }
+	public double HeightRequest { get; set => field = OnMainThread(value); }
 	public LayoutOptions HorizontalOptions { get; set; }
 	public LayoutOptions VerticalOptions { get; set; }
+	protected static T OnMainThread<T>(T value) => MainThread.IsMainThread ? value : throw new InvalidOperationException("Only the main thread may touch views");
 }
 
 public enum LayoutOptions { Center, Fill }
@@ -30,7 +31,7 @@ public class Button : View
 public class Layout : View
 {
 	public List<View> Children { get; } = [];
-	public void Add(View view) => Children.Add(view);
+	public void Add(View view) => Children.Add(OnMainThread(view));
 }
 
 public class VerticalStackLayout : Layout;

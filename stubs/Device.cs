@@ -12,7 +12,7 @@ public class Device : IConnectivity, IBrowser, IDeviceDisplay, IFileSystem, IApp
 
 	public Device()
 	{
-		var thread = new Thread(() => { foreach (var action in mainThread.GetConsumingEnumerable()) action(); }) { IsBackground = true };
+		var thread = new Thread(() => { SynchronizationContext.SetSynchronizationContext(new MainContext(mainThread)); foreach (var action in mainThread.GetConsumingEnumerable()) action(); }) { IsBackground = true };
 		thread.Start();
 		Hook(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => Thread.CurrentThread == thread), (Action<Action>)mainThread.Add);
 		Hook(typeof(Connectivity), "SetCurrent", this);
@@ -21,6 +21,11 @@ public class Device : IConnectivity, IBrowser, IDeviceDisplay, IFileSystem, IApp
 		Hook(typeof(FileSystem), "SetCurrent", this);
 		Hook(typeof(AppInfo), "SetCurrent", this);
 		Hook(typeof(Preferences), "SetDefault", this);
+	}
+
+	class MainContext(BlockingCollection<Action> queue) : SynchronizationContext
+	{
+		public override void Post(SendOrPostCallback callback, object? state) => queue.Add(() => callback(state));
 	}
 
 	static void Hook(Type type, string name, params object[] args) =>

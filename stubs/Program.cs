@@ -47,7 +47,7 @@ public class Host
 			Grid grid => "grid height: " + grid.HeightRequest,
 			WebView web => "webview: " + web.Source?.Url,
 			_ => null,
-		}).Concat(device.Opened.Select(uri => "opened: " + uri)).OfType<string>();
+		}).Concat(device.Opened.Select(uri => "opened: " + uri)).Append("pages: " + shell.Pages.Count).OfType<string>();
 		return string.Join("\n", lines.Prepend("page: " + page.GetType().Name)) + "\n";
 	}
 

@@ -53,8 +53,13 @@ public class AppTests
 	{
 		var host = Started("1.0");
 		Shows(host, "page: MainPage");
+		host.Run("online");
+		host.Run("offline");
 		host.Run("offline");
 		Shows(host, "page: Startup\nlabel: Загрузка...\n" + Alert);
+		Assert.EndsWith("pages: 3\n", host.Run("show"));
+		host.Run("online");
+		Shows(host, $"webview: {Site}\npages: 4");
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ public partial class MainPage : ContentPage
 	{
 		InitializeComponent();
 
-		Task.Run(async () =>
+		MainThread.BeginInvokeOnMainThread(async () =>
 		{
 			WebView? webView = await Webhost.getView();
 

@@ -23,7 +23,7 @@ public partial class Startup : ContentPage
 	{
 		base.OnAppearing();
 
-		Task.Run(async () =>
+		MainThread.BeginInvokeOnMainThread(async () =>
 		{
 			await Initialization();
 		});
@@ -66,10 +66,11 @@ public partial class Startup : ContentPage
 
 		if (accessType == NetworkAccess.Internet)
 		{
-			await Initialization();
+			if (!isInternet) await Initialization();
 		}
-		else
+		else if (isInternet)
 		{
+			Connectivity.ConnectivityChanged -= ConnectivityChangedMethod;
 			await Navigation.PushAsync(new Startup());
 		}
 
