@@ -27,8 +27,7 @@ public static class Webhost
 
 	public static async Task<WebView?> getView()
 	{
-		var view = mainView;
-		return view;
+		return mainView;
 	}
 
 	public static async void create(string myUrl)
