@@ -17,8 +17,8 @@ public static class Webhost
 
 	public static async Task<string> ReadTextFile(string targetFileName)
 	{
-		string outputFilename = Path.Combine(FileSystem.Current.AppDataDirectory, targetFileName);
-		using (FileStream InputStream = System.IO.File.OpenRead(outputFilename))
+		string inputFilename = Path.Combine(FileSystem.Current.AppDataDirectory, targetFileName);
+		using (FileStream InputStream = System.IO.File.OpenRead(inputFilename))
 		using (StreamReader reader = new StreamReader(InputStream))
 		{
 			return await reader.ReadToEndAsync();
